@@ -64,8 +64,16 @@ namespace com.selraren.callIndicator
             }
         }
 
+        /// <summary>
+        /// Forgets the host's state and has the host service stop watching it.
+        /// </summary>
         public void removeHost(string hostName)
         {
+            lock (hostStateServices)
+            {
+                hostStateServices.Remove(hostName);
+            }
+            hostService.removeHost(hostName);
         }
 
         public IEnumerable<HostStateService> HostStateServices

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace com.selraren.callIndicator.obsolete
 {
-	public class ConfigurePortsForm : ThemedForm, ILocalizableComponent
+	public class ConfigurePortsForm : BaseForm, ILocalizableComponent
 	{
 		public ConfigurePortsForm()
 		{

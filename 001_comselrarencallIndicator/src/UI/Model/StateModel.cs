@@ -46,7 +46,7 @@ namespace com.selraren.callIndicator.UI.Model
     }
     /// <summary>
     /// View of one configured port inside a group. It mirrors the global channel states and reports
-    /// calls that do not match the filters as Transferring.
+    /// calls that do not match the filters as FilterredOut.
     /// </summary>
     class FilterredPortState: IDisposable
     {
@@ -74,6 +74,10 @@ namespace com.selraren.callIndicator.UI.Model
             // the handlers stay attached to the host state service.
             this.hostStateReference.Object.ChannelStateChanged += new HostStateService.ChannelStateChangedEventHandler(GlobalChannelStateChanged);
             this.hostStateReference.Object.PortStateChanged += new HostStateService.PortStateChangedEventHandler(GlobalPortStateChanged);
+            // A host or probe change reaches the ports and channels below it only through their own
+            // subscriptions, not through these events, so the port's channels are read again.
+            this.hostStateReference.Object.StateChanged += (sender, oldValue, newValue) => GlobalAncestorStateChanged();
+            this.hostStateReference.Object.ProbeStateChanged += (sender, oldValue, newValue) => GlobalAncestorStateChanged();
 
             // Runs after subscribing so that current states are loaded. An event arriving in
             // between can be applied twice, which is harmless because State ignores values that
@@ -152,8 +156,8 @@ namespace com.selraren.callIndicator.UI.Model
                     case ChannelStateEnum.Connecting:
                     case ChannelStateEnum.Connected:
                         // Calls that are connecting or connected but fail the filters are shown as
-                        // Transferring. All other states pass through unchanged.
-                        filterredChannelState.State = matchesFilter(channelStateService) ? channelStateService.State : ChannelStateEnum.Transferring;
+                        // FilterredOut. All other states pass through unchanged.
+                        filterredChannelState.State = matchesFilter(channelStateService) ? channelStateService.State : ChannelStateEnum.FilterredOut;
                         break;
                     default:
                         filterredChannelState.State = channelStateService.State;
@@ -184,6 +188,16 @@ namespace com.selraren.callIndicator.UI.Model
             }
         }
 
+        // These notification events can occur on any thread
+        private void GlobalAncestorStateChanged()
+        {
+            inOnStateChanged = true;
+            initState();
+            inOnStateChanged = false;
+
+            OnPortStateChanged();
+        }
+
         private void initState()
         {
             if (hostStateReference.Object.HostName == portConfigModel.HostName)
@@ -209,7 +223,7 @@ namespace com.selraren.callIndicator.UI.Model
 
         /// <summary>
         /// Returns false when there is no call origination, so such a channel reads as
-        /// Transferring. For outgoing calls the local number is taken from CalledPartNumber,
+        /// FilterredOut. For outgoing calls the local number is taken from CalledPartNumber,
         /// otherwise from CallingPartyNumber.
         /// </summary>
         private bool matchesFilter(ChannelStateService channelState)

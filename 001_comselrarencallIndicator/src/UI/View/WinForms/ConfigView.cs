@@ -5,11 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using com.selraren.Data;
-using com.selraren.Dlg;
-using com.selraren.Unit;
-using com.selraren.Log;
-using com.selraren.Localization;
-using L = com.selraren.Localization.Loc;
+using L = com.selraren.L;
 using com.selraren.callIndicator.UI.Model;
 using com.selraren.callIndicator.UI.Presenter;
 

@@ -1,7 +1,5 @@
 using com.selraren.callIndicator.UI.Model;
 using com.selraren.callIndicator.UI.Presenter;
-using com.selraren.callIndicator.Utils;
-using com.selraren.callIndicator.Utils.OS;
 using com.selraren.Data;
 
 namespace com.selraren.callIndicator.UI.View.WinForms
@@ -65,24 +63,24 @@ namespace com.selraren.callIndicator.UI.View.WinForms
             this.components = new System.ComponentModel.Container();
             this.tableLayoutPanelDialogue = new System.Windows.Forms.TableLayoutPanel();
             this.tableLayoutPanelOkCancel = new System.Windows.Forms.TableLayoutPanel();
-            this.buttonOk = new com.selraren.callIndicator.UI.View.WinForms.ThemedButton();
-            this.buttonCancel = new com.selraren.callIndicator.UI.View.WinForms.ThemedButton();
+            this.buttonOk = new com.selraren.ThemedButton();
+            this.buttonCancel = new com.selraren.ThemedButton();
             this.tableLayoutPanelControls = new System.Windows.Forms.TableLayoutPanel();
             this.tableLayoutPanelParameters = new System.Windows.Forms.TableLayoutPanel();
             this.labelLabel = new System.Windows.Forms.Label();
             this.textBoxLabel = new System.Windows.Forms.TextBox();
-            this.checkBoxChannelLimit = new com.selraren.callIndicator.UI.View.WinForms.ThemedCheckBox();
+            this.checkBoxChannelLimit = new com.selraren.ThemedCheckBox();
             this.numericUpDownChannelLimit = new System.Windows.Forms.NumericUpDown();
-            this.groupBoxPortSelection = new com.selraren.callIndicator.UI.View.WinForms.ThemedGroupBox();
+            this.groupBoxPortSelection = new com.selraren.ThemedGroupBox();
             this.tableLayoutPanelPortSelection = new System.Windows.Forms.TableLayoutPanel();
             this.tableLayoutPanelUpDown = new System.Windows.Forms.TableLayoutPanel();
-            this.buttonUp = new com.selraren.callIndicator.UI.View.WinForms.ThemedButton();
-            this.buttonDown = new com.selraren.callIndicator.UI.View.WinForms.ThemedButton();
+            this.buttonUp = new com.selraren.ThemedButton();
+            this.buttonDown = new com.selraren.ThemedButton();
             this.tableLayoutPanelEdit = new System.Windows.Forms.TableLayoutPanel();
-            this.buttonEdit = new com.selraren.callIndicator.UI.View.WinForms.ThemedButton();
+            this.buttonEdit = new com.selraren.ThemedButton();
             this.tableLayoutPanelAddRemove = new System.Windows.Forms.TableLayoutPanel();
-            this.buttonRemove = new com.selraren.callIndicator.UI.View.WinForms.ThemedButton();
-            this.buttonAdd = new com.selraren.callIndicator.UI.View.WinForms.ThemedButton();
+            this.buttonRemove = new com.selraren.ThemedButton();
+            this.buttonAdd = new com.selraren.ThemedButton();
             this.tableLayoutPanelSelectedPorts = new System.Windows.Forms.TableLayoutPanel();
             this.listViewSelectedPorts = new com.selraren.callIndicator.UI.View.WinForms.ListViewEx();
             this.columnHeader = ((System.Windows.Forms.ColumnHeader)(new System.Windows.Forms.ColumnHeader()));

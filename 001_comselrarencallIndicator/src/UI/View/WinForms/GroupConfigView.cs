@@ -3,18 +3,14 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using com.selraren.callIndicator.UI.Model;
 using com.selraren.callIndicator.UI.Presenter;
-using com.selraren.callIndicator.Utils;
-using com.selraren.callIndicator.Utils.OS;
 using com.selraren.Data;
-using com.selraren.Data.Arrays;
-using to = com.selraren.callIndicator.TextOutput;
-using L = com.selraren.callIndicator.Localization;
+using L = com.selraren.L;
 
 
 
 namespace com.selraren.callIndicator.UI.View.WinForms
 {
-	public partial class GroupConfigView : ViewOfGroupConfigPresenter, IGroupConfigView
+	public partial class GroupConfigView : ViewOfGroupConfigPresenter, IGroupConfigView, ILocalizableComponent
 	{
 		private L.AutoUpdater localizationUpdater;
 

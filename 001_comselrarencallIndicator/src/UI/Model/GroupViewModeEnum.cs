@@ -1,0 +1,8 @@
+namespace com.selraren.callIndicator.UI.Model
+{
+    public enum GroupViewModeEnum
+    {
+        ChannelList,
+        UsageBar
+    }
+}

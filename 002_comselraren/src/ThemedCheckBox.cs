@@ -1,0 +1,7 @@
+namespace com.selraren {
+
+using System.Windows.Forms;
+
+public class ThemedCheckBox : CheckBox {
+}
+}
