@@ -19,6 +19,11 @@ namespace callIndicator.Tests
     {
         public static readonly string ConfigFile;
 
+        /// <summary>
+        /// The presenter factory of the last start: the other presenters are made with its views.
+        /// </summary>
+        public static PresenterFactory Factory;
+
         static TestEnvironment()
         {
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -41,7 +46,8 @@ namespace callIndicator.Tests
             {
                 File.WriteAllText(ConfigFile, configXml);
             }
-            return new PresenterFactory(new ViewFactory()).CreateMainPresenter();
+            Factory = new PresenterFactory(new ViewFactory());
+            return Factory.CreateMainPresenter();
         }
 
         /// <summary>
