@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace com.selraren.callIndicator.UI.View.WinForms
@@ -7,89 +8,46 @@ namespace com.selraren.callIndicator.UI.View.WinForms
     /// </summary>
     public static class MessageBox
     {
+        // The answers of each MessageBoxButtons value (OK, OKCancel, AbortRetryIgnore, YesNoCancel,
+        // YesNo, RetryCancel), in button order.
+        private static readonly MessageBoxAnswer[][] buttonAnswers = {
+            new[] { MessageBoxAnswer.Ok },
+            new[] { MessageBoxAnswer.Ok, MessageBoxAnswer.Cancel },
+            new[] { MessageBoxAnswer.Abort, MessageBoxAnswer.Retry, MessageBoxAnswer.Ignore },
+            new[] { MessageBoxAnswer.Yes, MessageBoxAnswer.No, MessageBoxAnswer.Cancel },
+            new[] { MessageBoxAnswer.Yes, MessageBoxAnswer.No },
+            new[] { MessageBoxAnswer.Retry, MessageBoxAnswer.Cancel }
+        };
+
+        // The icon of each MessageBoxIconType value.
+        private static readonly MessageBoxIcon[] icons = {
+            MessageBoxIcon.None, MessageBoxIcon.Information, MessageBoxIcon.Question, MessageBoxIcon.Warning, MessageBoxIcon.Error
+        };
+
+        /// <summary>
+        /// Answers that fit no button set show OK alone.
+        /// </summary>
         public static MessageBoxAnswer Show(IWin32Window owner, string message, MessageBoxIconType icon, MessageBoxAnswer possibleAnswers, MessageBoxAnswer defaultAnswer)
         {
-            MessageBoxAnswer[] answers;
-            MessageBoxButtons buttons;
-            if (possibleAnswers == (MessageBoxAnswer.Ok | MessageBoxAnswer.Cancel))
+            int buttons = 0;
+            for (int i = 0; i < buttonAnswers.Length; ++i)
             {
-                buttons = MessageBoxButtons.OKCancel;
-                answers = new MessageBoxAnswer[] { MessageBoxAnswer.Ok, MessageBoxAnswer.Cancel };
+                MessageBoxAnswer answers = 0;
+                foreach (MessageBoxAnswer answer in buttonAnswers[i])
+                {
+                    answers |= answer;
+                }
+                if (answers == possibleAnswers)
+                {
+                    buttons = i;
+                }
             }
-            else if (possibleAnswers == (MessageBoxAnswer.Abort | MessageBoxAnswer.Retry | MessageBoxAnswer.Ignore))
-            {
-                buttons = MessageBoxButtons.AbortRetryIgnore;
-                answers = new MessageBoxAnswer[] { MessageBoxAnswer.Abort, MessageBoxAnswer.Retry, MessageBoxAnswer.Ignore };
-            }
-            else if (possibleAnswers == (MessageBoxAnswer.Yes | MessageBoxAnswer.No | MessageBoxAnswer.Cancel))
-            {
-                buttons = MessageBoxButtons.YesNoCancel;
-                answers = new MessageBoxAnswer[] { MessageBoxAnswer.Yes, MessageBoxAnswer.No, MessageBoxAnswer.Cancel };
-            }
-            else if (possibleAnswers == (MessageBoxAnswer.Yes | MessageBoxAnswer.No))
-            {
-                buttons = MessageBoxButtons.YesNo;
-                answers = new MessageBoxAnswer[] { MessageBoxAnswer.Yes, MessageBoxAnswer.No };
-            }
-            else if (possibleAnswers == (MessageBoxAnswer.Retry | MessageBoxAnswer.Cancel))
-            {
-                buttons = MessageBoxButtons.RetryCancel;
-                answers = new MessageBoxAnswer[] { MessageBoxAnswer.Retry, MessageBoxAnswer.Cancel };
-            }
-            else
-            {
-                buttons = MessageBoxButtons.OK;
-                answers = new MessageBoxAnswer[] { MessageBoxAnswer.Ok };
-            }
+            int defaultButton = Math.Max(0, Array.IndexOf(buttonAnswers[buttons], defaultAnswer));
 
-            MessageBoxIcon boxIcon;
-            switch (icon)
-            {
-                case MessageBoxIconType.Information:
-                    boxIcon = MessageBoxIcon.Information;
-                    break;
-                case MessageBoxIconType.Question:
-                    boxIcon = MessageBoxIcon.Question;
-                    break;
-                case MessageBoxIconType.Warning:
-                    boxIcon = MessageBoxIcon.Warning;
-                    break;
-                case MessageBoxIconType.Error:
-                    boxIcon = MessageBoxIcon.Error;
-                    break;
-                default:
-                    boxIcon = MessageBoxIcon.None;
-                    break;
-            }
-
-            MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1;
-            if (answers.Length > 1 && answers[1] == defaultAnswer)
-            {
-                defaultButton = MessageBoxDefaultButton.Button2;
-            }
-            else if (answers.Length > 2 && answers[2] == defaultAnswer)
-            {
-                defaultButton = MessageBoxDefaultButton.Button3;
-            }
-
-            switch (System.Windows.Forms.MessageBox.Show(owner, message, "", buttons, boxIcon, defaultButton))
-            {
-                case DialogResult.OK:
-                    return MessageBoxAnswer.Ok;
-                case DialogResult.Cancel:
-                    return MessageBoxAnswer.Cancel;
-                case DialogResult.Abort:
-                    return MessageBoxAnswer.Abort;
-                case DialogResult.Retry:
-                    return MessageBoxAnswer.Retry;
-                case DialogResult.Ignore:
-                    return MessageBoxAnswer.Ignore;
-                case DialogResult.Yes:
-                    return MessageBoxAnswer.Yes;
-                case DialogResult.No:
-                    return MessageBoxAnswer.No;
-            }
-            return 0;
+            DialogResult result = System.Windows.Forms.MessageBox.Show(owner, message, "", (MessageBoxButtons)buttons, icons[(int)icon], (MessageBoxDefaultButton)(defaultButton * 0x100));
+            // DialogResult runs OK, Cancel, Abort, Retry, Ignore, Yes, No from 1, as the flags of
+            // MessageBoxAnswer do; None gives 0.
+            return result == DialogResult.None ? 0 : (MessageBoxAnswer)(1 << ((int)result - 1));
         }
     }
 }
