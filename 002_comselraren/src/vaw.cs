@@ -2,6 +2,7 @@ namespace com.selraren {
 
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
 
@@ -59,11 +60,9 @@ public class vaw {
                 sha.TransformFinalBlock(new byte[0], 0, 0);
                 newSha = sha.Hash;
             }
-            for(int i = 0; i < shaSize; ++i) {
-                if(storedSha.Length != shaSize || storedSha[i] != newSha[i]) {
-                    File.Delete(destination);
-                    return vawErr.wrongPassphrase;
-                }
+            if(!storedSha.SequenceEqual(newSha)) {
+                File.Delete(destination);
+                return vawErr.wrongPassphrase;
             }
         } catch {
             return vawErr.fileError;
