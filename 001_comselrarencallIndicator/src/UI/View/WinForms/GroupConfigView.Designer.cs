@@ -251,6 +251,7 @@ namespace com.selraren.callIndicator.UI.View.WinForms
             0,
             0,
             0});
+            this.numericUpDownChannelLimit.MinimumSize = new System.Drawing.Size(41, 0);
             this.numericUpDownChannelLimit.Name = "numericUpDownChannelLimit";
             this.numericUpDownChannelLimit.Size = new System.Drawing.Size(41, 22);
             this.numericUpDownChannelLimit.TabIndex = 4;
