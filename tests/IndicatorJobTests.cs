@@ -1,7 +1,9 @@
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using com.selraren.callIndicator.UI.Model;
 using com.selraren.callIndicator.UI.Presenter;
+using com.selraren.callIndicator.UI.View.WinForms;
 using Xunit;
 using static callIndicator.Tests.Config;
 using static callIndicator.Tests.TestEnvironment;
@@ -92,6 +94,33 @@ namespace callIndicator.Tests
 
             using (RecsServer server = new RecsServer(probe, port, call1))
             {
+                WaitFor(() => Leds(main, 0) == "CI");
+            }
+        }
+
+        [Fact]
+        public void ConfigurationOkRebuildsTheDisplay()
+        {
+            using (RecsServer server = new RecsServer(probe, port, call1))
+            {
+                IMainPresenter main = Start(Xml(Of(GroupViewModeEnum.ChannelList, 10, Group("Reception", 0, Port("localhost", "S0", 2)))));
+                WaitFor(() => Leds(main, 0) == "CI");
+
+                // Presses OK in the configuration dialog once it is shown.
+                Timer timer = new Timer() { Interval = 50 };
+                timer.Tick += (sender, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal);
+                    if (dialog != null)
+                    {
+                        timer.Stop();
+                        ((ConfigView)dialog).Presenter.OkClicked();
+                        dialog.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                main.ConfigurationClicked();
+
                 WaitFor(() => Leds(main, 0) == "CI");
             }
         }

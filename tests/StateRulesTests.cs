@@ -4,6 +4,7 @@ using com.selraren.callIndicator.UI.Presenter;
 using com.selraren.callIndicator.UI.View.WinForms;
 using com.selraren.Data;
 using com.selraren.recsClient;
+using System.Reflection;
 using Xunit;
 using static callIndicator.Tests.Config;
 
@@ -20,6 +21,7 @@ namespace callIndicator.Tests
         private HostStateService host;
         private Probe probe = new Probe(null, "P1");
         private Port port;
+        private IStatePresenter presenter;
 
         private StateView show(GroupViewModeEnum mode, int numberOfLeds, IGroupConfigModel group, int numberOfChannels)
         {
@@ -35,7 +37,7 @@ namespace callIndicator.Tests
             host.portActivated(probe, port);
 
             ConfigModel config = Of(mode, numberOfLeds, group);
-            IStatePresenter presenter = mode == GroupViewModeEnum.UsageBar
+            presenter = mode == GroupViewModeEnum.UsageBar
                 ? TestEnvironment.Factory.CreateUsageBarStatePresenter(null, config, stateService)
                 : TestEnvironment.Factory.CreateChannelStatePresenter(null, config, stateService);
             return (StateView)presenter.ViewBase;
@@ -95,6 +97,18 @@ namespace callIndicator.Tests
                     break;
             }
             Assert.Equal("CI", Leds(view, 0));
+        }
+
+        [Fact]
+        public void ADisposedDisplayNoLongerListensToTheHost()
+        {
+            show(GroupViewModeEnum.ChannelList, 10, Group("G", 0, Port(hostName, "S0", 1)), 1);
+            presenter.Dispose();
+
+            foreach (string hostEvent in new[] { "ProbeStateChanged", "PortStateChanged", "ChannelStateChanged" })
+            {
+                Assert.Null(typeof(HostStateService).GetField(hostEvent, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(host));
+            }
         }
 
         [Theory]

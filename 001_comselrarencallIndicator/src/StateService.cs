@@ -80,9 +80,12 @@ namespace com.selraren.callIndicator
         {
             get
             {
-                // Hands out the live value collection without the lock; enumerating it while a
-                // host is added or removed on another thread can throw.
-                return hostStateServices.Values;
+                // Hands out a copy taken under the lock, so a host added or removed on another
+                // thread meanwhile does not disturb its enumeration.
+                lock (hostStateServices)
+                {
+                    return new List<HostStateService>(hostStateServices.Values);
+                }
             }
         }
 
@@ -96,12 +99,17 @@ namespace com.selraren.callIndicator
             }
         }
 
+        /// <summary>
+        /// A host nobody references is no longer watched either, so a later addHost watches it
+        /// again and learns its current state.
+        /// </summary>
         private void OnLastHostReferenceRemoved(HostStateService hostState)
         {
             lock (hostStateServices)
             {
                 hostStateServices.Remove(hostState.Id);
             }
+            hostService.removeHost(hostState.Id);
         }
 
         /// <summary>

@@ -69,7 +69,13 @@ namespace com.selraren.callIndicator.obsolete
                             }
                         }
                     }
+                    // The bitmap drawn for the previous sides is released.
+                    Image oldImage = BackgroundImage;
                     BackgroundImage = image;
+                    if (oldImage != null)
+                    {
+                        oldImage.Dispose();
+                    }
                 }
             }
         }

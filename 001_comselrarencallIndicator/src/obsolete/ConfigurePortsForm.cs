@@ -174,7 +174,9 @@ namespace com.selraren.callIndicator.obsolete
 					{
 						if(host.connect())
 						{
-							TreeNode[] probeNodes	= CreateAvailableProbeNodes(host);
+							// The nodes are made on the UI thread, as they are matched against and
+							// retag the displayed tree.
+							TreeNode[] probeNodes	= (TreeNode[])this.Invoke(new Func<com.selraren.Data.Host, TreeNode[]>(CreateAvailableProbeNodes), host);
 							try
 							{
 								// TreeNodes are attached only on the UI thread, so the result is
@@ -699,7 +701,8 @@ namespace com.selraren.callIndicator.obsolete
 			bool addHostEnabled				= false;
 			if(string.IsNullOrEmpty(textBoxHost.Text) == false)
 			{
-				if(HostAlreadyExist(textBoxHost.Text) == false)
+				// Only the host part is compared, as buttonHostAdd_Click does: "pbx1:5000" is "pbx1".
+				if(HostAlreadyExist(textBoxHost.Text.Split(new char[] { ':' })[0]) == false)
 				{
 					addHostEnabled			= true;
 				}

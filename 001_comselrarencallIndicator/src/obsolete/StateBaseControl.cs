@@ -215,10 +215,12 @@ namespace com.selraren.callIndicator.obsolete {
 
 			public void RemoveAt(int index) {
 				StateItem item = states[index];
-				if (states.Remove(item)) {
+				states.RemoveAt(index);
+				// An item that stands at another index too stays attached.
+				if (!states.Contains(item)) {
 					item.Owner = null;
-					control.StateCollectionChanged();
 				}
+				control.StateCollectionChanged();
 			}
 
 			public StateItem this[int index] {
@@ -276,6 +278,7 @@ namespace com.selraren.callIndicator.obsolete {
 				}
 				set {
 					colors[index] = value;
+					control.ColorCollectionChanged();
 				}
 			}
 

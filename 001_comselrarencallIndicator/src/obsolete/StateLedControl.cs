@@ -24,6 +24,9 @@ namespace com.selraren.callIndicator.obsolete
 			NumberOfXItems = 0;
 			TemplateImage = imageList.Images[0];
 			GroupBorderColor = Color.Black;
+			// Sets itemsPerLine from the designed size, so states added before the first resize
+			// get their borders.
+			OnSizeChanged(EventArgs.Empty);
 		}
 
 		#region Properties
@@ -179,8 +182,15 @@ namespace com.selraren.callIndicator.obsolete
 			base.OnStateCollectionChanged ();
 
 			// Rebuilds one picture box per state item in order, so a control's index in the panel
-			// matches its item's index in states, which GetNeighbour relies on.
+			// matches its item's index in states, which GetNeighbour relies on. The old boxes are
+			// disposed.
+			Control[] oldPictureBoxes = new Control[this.flowLayoutPanel.Controls.Count];
+			this.flowLayoutPanel.Controls.CopyTo(oldPictureBoxes, 0);
 			this.flowLayoutPanel.Controls.Clear();
+			foreach(Control oldPictureBox in oldPictureBoxes)
+			{
+				oldPictureBox.Dispose();
+			}
 
 			if(this.TemplateImage!=null)
 			{
@@ -198,8 +208,8 @@ namespace com.selraren.callIndicator.obsolete
 					this.flowLayoutPanel.Controls.Add(pictureBox);
 				}
 
-				// Borders use itemsPerLine, which is only set in OnSizeChanged; before the first
-				// resize it is 0 and the modulo in GetNeighbour would divide by zero.
+				// Borders use itemsPerLine, which the constructor and OnSizeChanged set from the
+				// width.
 				SetGroupBorders();
 			}
 		}
@@ -380,9 +390,9 @@ namespace com.selraren.callIndicator.obsolete
 		/// </summary>
 		static Bitmap Tint (Image original, Color c)
 		{
-			// Draws onto a copy so the shared template image stays untouched; the caller owns the
-			// returned bitmap.
-			Image image = new Bitmap (original);
+			// Draws the template onto a new blank bitmap, so the tinted pixels replace the
+			// original ones and the shared template stays untouched; the caller owns the result.
+			Image image = new Bitmap (original.Width, original.Height);
 			using (Graphics graphics = Graphics.FromImage (image)) {
 				float red = (c.R/255.0f) * 0.9f;
 				float green = (c.G/255.0f) * 0.9f;
@@ -397,7 +407,7 @@ namespace com.selraren.callIndicator.obsolete
 					});
 				using (ImageAttributes attributes = new ImageAttributes ()) {
 					attributes.SetColorMatrix (matrix);
-					graphics.DrawImage (image, 
+					graphics.DrawImage (original, 
 					                    new Rectangle (0, 0, image.Width, image.Height),
 					                    0, 0, image.Width, image.Height, 
 					                    GraphicsUnit.Pixel, attributes);
@@ -416,6 +426,14 @@ namespace com.selraren.callIndicator.obsolete
 			if(disposing && components != null)
 			{
 				components.Dispose();
+			}
+			// The tinted bitmaps are made by this control and released with it.
+			if(disposing && images != null)
+			{
+				foreach(Bitmap image in images)
+				{
+					image.Dispose();
+				}
 			}
 
 			base.Dispose(disposing);

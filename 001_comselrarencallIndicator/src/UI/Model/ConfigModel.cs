@@ -102,8 +102,7 @@ namespace com.selraren.callIndicator.UI.Model
                 {
                     // Groups are read as the concrete GroupConfigModel with the root name "Group",
                     // which matches how WriteXml writes them.
-                    XmlSerializer Serializer = new XmlSerializer(typeof(GroupConfigModel), new XmlRootAttribute("Group"));
-                    IGroupConfigModel group = (IGroupConfigModel)Serializer.Deserialize(reader);
+                    IGroupConfigModel group = (IGroupConfigModel)groupSerializer.Deserialize(reader);
                     Groups.Add(group);
                 }
                 reader.ReadEndElement();
@@ -135,8 +134,7 @@ namespace com.selraren.callIndicator.UI.Model
             writer.WriteStartElement("Groups");
             foreach (IGroupConfigModel group in Groups)
             {
-                XmlSerializer Seriliazer = new XmlSerializer(typeof(GroupConfigModel), new XmlRootAttribute("Group"));
-                Seriliazer.Serialize(writer, group);
+                groupSerializer.Serialize(writer, group);
             }
             writer.WriteEndElement();
             writer.WriteElementString("DisplayMode", DisplayMode.ToString());
@@ -147,6 +145,8 @@ namespace com.selraren.callIndicator.UI.Model
         }
 #endregion
         private List<String> hosts = new List<string>();
+        // Built once: each new XmlSerializer with a root attribute generates another assembly.
+        private static readonly XmlSerializer groupSerializer = new XmlSerializer(typeof(GroupConfigModel), new XmlRootAttribute("Group"));
         private List<IGroupConfigModel> groups = new List<IGroupConfigModel>();
     }
 }

@@ -36,6 +36,8 @@ namespace com.selraren.callIndicator.UI.Model
         }
 
         private List<IPortConfigModel> ports = new List<IPortConfigModel>();
+        // Built once: each new XmlSerializer with a root attribute generates another assembly.
+        private static readonly XmlSerializer portSerializer = new XmlSerializer(typeof(PortConfigModel), new XmlRootAttribute("Port"));
 #region "Xml Serialization Logic"
         public XmlSchema GetSchema() { return null; }
 
@@ -65,8 +67,7 @@ namespace com.selraren.callIndicator.UI.Model
 
                 while (reader.IsStartElement("Port"))
                 {
-                    XmlSerializer Serializer = new XmlSerializer(typeof(PortConfigModel), new XmlRootAttribute("Port"));
-                    IPortConfigModel port = (IPortConfigModel)Serializer.Deserialize(reader);
+                    IPortConfigModel port = (IPortConfigModel)portSerializer.Deserialize(reader);
                     Ports.Add(port);
                 }
                 reader.ReadEndElement();
@@ -86,8 +87,7 @@ namespace com.selraren.callIndicator.UI.Model
             writer.WriteStartElement("Ports");
             foreach (IPortConfigModel port in Ports)
             {
-                XmlSerializer Seriliazer = new XmlSerializer(typeof(PortConfigModel), new XmlRootAttribute("Port"));
-                Seriliazer.Serialize(writer, port);
+                portSerializer.Serialize(writer, port);
             }
             writer.WriteEndElement();
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace com.selraren.callIndicator.UI.Model
@@ -6,7 +7,7 @@ namespace com.selraren.callIndicator.UI.Model
     public delegate void GroupStateChangedEventHandler(IStateModel stateModel, IGroupState groupState);
     public delegate void ChannelStateChangedEventHandler(IStateModel stateModel, IGroupState groupState, IChannelState channelState);
 
-    public interface IStateModel
+    public interface IStateModel : IDisposable
     {
         event ChannelStateChangedEventHandler ChannelStateChanged;
         event GroupStateChangedEventHandler GroupStateChanged;

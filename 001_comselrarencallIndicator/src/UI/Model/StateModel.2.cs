@@ -34,6 +34,15 @@ namespace com.selraren.callIndicator.UI.Model {
 			}
 		}
 
+		/// <summary>
+		/// Disposes the port states, so they stop listening to the shared host states.
+		/// </summary>
+		public void Dispose() {
+			foreach (GroupState groupState in groupStates) {
+				groupState.Dispose();
+			}
+		}
+
 		public ICollection<IGroupState> GroupStates {
 			get {
 				return groupStates;

@@ -70,14 +70,13 @@ namespace com.selraren.callIndicator.UI.Model
                 channelStates[i] = new ChannelState(this, i);
             }
 
-            // Subscribed without any matching unsubscribe. Dispose releases only the reference, so
-            // the handlers stay attached to the host state service.
+            // Dispose removes these handlers again before it releases the reference.
             this.hostStateReference.Object.ChannelStateChanged += new HostStateService.ChannelStateChangedEventHandler(GlobalChannelStateChanged);
             this.hostStateReference.Object.PortStateChanged += new HostStateService.PortStateChangedEventHandler(GlobalPortStateChanged);
             // A host or probe change reaches the ports and channels below it only through their own
             // subscriptions, not through these events, so the port's channels are read again.
-            this.hostStateReference.Object.StateChanged += (sender, oldValue, newValue) => GlobalAncestorStateChanged();
-            this.hostStateReference.Object.ProbeStateChanged += (sender, oldValue, newValue) => GlobalAncestorStateChanged();
+            this.hostStateReference.Object.StateChanged += new HostStateService.StateChangedEventHandler(GlobalHostStateChanged);
+            this.hostStateReference.Object.ProbeStateChanged += new HostStateService.ProbeStateChangedEventHandler(GlobalProbeStateChanged);
 
             // Runs after subscribing so that current states are loaded. An event arriving in
             // between can be applied twice, which is harmless because State ignores values that
@@ -189,6 +188,17 @@ namespace com.selraren.callIndicator.UI.Model
         }
 
         // These notification events can occur on any thread
+        private void GlobalHostStateChanged(HostStateService sender, HostStateService.StateEnum oldValue, HostStateService.StateEnum newValue)
+        {
+            GlobalAncestorStateChanged();
+        }
+
+        // These notification events can occur on any thread
+        private void GlobalProbeStateChanged(ProbeStateService sender, ProbeStateService.StateEnum oldValue, ProbeStateService.StateEnum newValue)
+        {
+            GlobalAncestorStateChanged();
+        }
+
         private void GlobalAncestorStateChanged()
         {
             inOnStateChanged = true;
@@ -257,6 +267,10 @@ namespace com.selraren.callIndicator.UI.Model
         {
             if(hostStateReference != null)
             {
+                hostStateReference.Object.ChannelStateChanged -= new HostStateService.ChannelStateChangedEventHandler(GlobalChannelStateChanged);
+                hostStateReference.Object.PortStateChanged -= new HostStateService.PortStateChangedEventHandler(GlobalPortStateChanged);
+                hostStateReference.Object.StateChanged -= new HostStateService.StateChangedEventHandler(GlobalHostStateChanged);
+                hostStateReference.Object.ProbeStateChanged -= new HostStateService.ProbeStateChangedEventHandler(GlobalProbeStateChanged);
                 hostStateReference.Dispose();
                 hostStateReference = null;
             }
@@ -296,7 +310,7 @@ namespace com.selraren.callIndicator.UI.Model
         private bool inOnStateChanged = false;
     }
 
-    class GroupState: IGroupState
+    class GroupState: IGroupState, IDisposable
     {
         StateModel stateModel;
         IGroupConfigModel groupConfigModel;
@@ -345,6 +359,14 @@ namespace com.selraren.callIndicator.UI.Model
         public void addPortState(FilterredPortState portState)
         {
             portStates.Add(portState);
+        }
+
+        public void Dispose()
+        {
+            foreach (FilterredPortState portState in portStates)
+            {
+                portState.Dispose();
+            }
         }
 
         public void OnChannelStateChanged(IChannelState channelState)

@@ -15,6 +15,9 @@ namespace com.selraren.callIndicator.UI.Presenter
         /// </summary>
         private static readonly string configFileName = Path.Combine(Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "selraren"), "callIndicator"), "config.xml");
 
+        // Built once: each new XmlSerializer with a root attribute generates another assembly.
+        private static readonly XmlSerializer configSerializer = new XmlSerializer(typeof(ConfigModel), new XmlRootAttribute("Configuration"));
+
         
         private IMainView view;
         private IConfigModel configModel;
@@ -31,13 +34,17 @@ namespace com.selraren.callIndicator.UI.Presenter
 
         public override void init()
         {
-            // A missing or unreadable file gives null, and the defaults are then written so the
-            // next start finds a file.
+            // A missing or unreadable file gives null, and the defaults are then used. Only a
+            // missing file is written with them, so the next start finds a file; an existing one
+            // that could not be read is not overwritten.
             configModel = readConfiguration(configFileName);
             if (configModel == null)
             {
                 configModel = getDefaultConfiguration();
-                writeConfiguration(configFileName, configModel);
+                if (!File.Exists(configFileName))
+                {
+                    writeConfiguration(configFileName, configModel);
+                }
             }
             stateService = new StateService();
             foreach (string hostName in configModel.Hosts)
@@ -185,8 +192,7 @@ namespace com.selraren.callIndicator.UI.Presenter
             {
                 using (FileStream r = new FileStream(fileName, FileMode.Open))
                 {
-                    XmlSerializer deserializer = new XmlSerializer(typeof(ConfigModel), new XmlRootAttribute("Configuration"));
-                    IConfigModel config = deserializer.Deserialize(r) as IConfigModel;
+                    IConfigModel config = configSerializer.Deserialize(r) as IConfigModel;
                     r.Close();
                     return config;
                 }
@@ -213,12 +219,10 @@ namespace com.selraren.callIndicator.UI.Presenter
                         Directory.CreateDirectory(directory);
                     }
                     // Create overwrites the whole file, so a write that fails partway can leave a
-                    // broken file, which readConfiguration then treats as missing.
+                    // broken file, which readConfiguration then treats as unreadable.
                     using (FileStream r = new FileStream(fileName, FileMode.Create))
                     {
-                        XmlSerializer deserializer = new XmlSerializer(typeof(ConfigModel), new XmlRootAttribute("Configuration"));
-
-                        deserializer.Serialize(r, configModel);
+                        configSerializer.Serialize(r, configModel);
                         r.Close();
                     }
                 }

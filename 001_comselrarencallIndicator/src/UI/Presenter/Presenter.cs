@@ -50,12 +50,14 @@ namespace com.selraren.callIndicator.UI.Presenter {
 		}
 
 		/// <summary>
-		/// Each group is removed from the view before base.Dispose disposes the view itself.
+		/// Each group is removed from the view before base.Dispose disposes the view itself; the
+		/// model is disposed with them.
 		/// </summary>
 		public override void Dispose() {
 			foreach (int member in groupStates.Values) {
 				view.RemoveGroup(member);
 			}
+			model.Dispose();
 			base.Dispose();
 		}
 
@@ -362,7 +364,9 @@ namespace com.selraren.callIndicator.UI.Presenter {
 
 		public void OkClicked() {
 			newModel.LocalPartyFilter.Clear();
-			foreach (string filter in splitFilterRegex.Split(view.LocalPartyFilter)) {
+			// Spaces before the first and after the last pattern are trimmed, as the split drops
+			// those around the commas.
+			foreach (string filter in splitFilterRegex.Split(view.LocalPartyFilter.Trim())) {
 				// Splitting an empty field yields one empty string, which is dropped so no blank
 				// pattern is stored.
 				if (!string.IsNullOrEmpty(filter)) {
@@ -371,7 +375,7 @@ namespace com.selraren.callIndicator.UI.Presenter {
 			}
 
 			newModel.RemotePartyFilter.Clear();
-			foreach (string filter in splitFilterRegex.Split(view.RemotePartyFilter)) {
+			foreach (string filter in splitFilterRegex.Split(view.RemotePartyFilter.Trim())) {
 				if (!string.IsNullOrEmpty(filter)) {
 					newModel.RemotePartyFilter.Add(filter);
 				}

@@ -307,6 +307,7 @@ namespace com.selraren.callIndicator.UI.View.WinForms
 		private void RestoreSelectedAvailablePortItem()
 		{
 			var saveHandleSelectedIndexChanged = handleSelectedAvailablePortIndexChanged;
+			handleSelectedAvailablePortIndexChanged = false;
 
 			foreach(ListViewItem listViewItem in listViewAvailablePorts.Items) {
 				var itemSelected = false;

@@ -27,7 +27,7 @@ namespace com.selraren.callIndicator.UI.View.WinForms
         /// <summary>
         /// Answers that fit no button set show OK alone.
         /// </summary>
-        public static MessageBoxAnswer Show(IWin32Window owner, string message, MessageBoxIconType icon, MessageBoxAnswer possibleAnswers, MessageBoxAnswer defaultAnswer)
+        public static MessageBoxAnswer Show(IWin32Window owner, string message, string title, MessageBoxIconType icon, MessageBoxAnswer possibleAnswers, MessageBoxAnswer defaultAnswer)
         {
             int buttons = 0;
             for (int i = 0; i < buttonAnswers.Length; ++i)
@@ -44,7 +44,7 @@ namespace com.selraren.callIndicator.UI.View.WinForms
             }
             int defaultButton = Math.Max(0, Array.IndexOf(buttonAnswers[buttons], defaultAnswer));
 
-            DialogResult result = System.Windows.Forms.MessageBox.Show(owner, message, "", (MessageBoxButtons)buttons, icons[(int)icon], (MessageBoxDefaultButton)(defaultButton * 0x100));
+            DialogResult result = System.Windows.Forms.MessageBox.Show(owner, message, title, (MessageBoxButtons)buttons, icons[(int)icon], (MessageBoxDefaultButton)(defaultButton * 0x100));
             // DialogResult runs OK, Cancel, Abort, Retry, Ignore, Yes, No from 1, as the flags of
             // MessageBoxAnswer do; None gives 0.
             return result == DialogResult.None ? 0 : (MessageBoxAnswer)(1 << ((int)result - 1));

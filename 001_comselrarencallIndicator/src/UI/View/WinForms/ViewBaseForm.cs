@@ -28,7 +28,7 @@ namespace com.selraren.callIndicator.UI.View.WinForms
         #region IViewBaseWinForms
         public MessageBoxAnswer ShowMessageBox(string title, string message, MessageBoxIconType icon, MessageBoxAnswer possibleAnswers, MessageBoxAnswer defaultAnswer)
         {
-            return MessageBox.Show(this, message, icon, possibleAnswers, defaultAnswer);
+            return MessageBox.Show(this, message, title, icon, possibleAnswers, defaultAnswer);
         }
 
         public IViewBase ParentView { get; private set; }
