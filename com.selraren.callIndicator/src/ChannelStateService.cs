@@ -98,7 +98,7 @@ namespace com.selraren.callIndicator
 
         public string CallingPartyNumber { get; private set; }
         public string CallingPartyName { get; private set; }
-        public string CalledPartNumber { get; private set; }
+        public string CalledPartyNumber { get; private set; }
         public string CalledPartyName { get; private set; }
         public QueueLineState.Origination CallOrigination { get; private set; }
 
@@ -118,7 +118,7 @@ namespace com.selraren.callIndicator
                 {
                     CallingPartyNumber = call.CallingPartyNumber;
                     CallingPartyName = call.CallingPartyName;
-                    CalledPartNumber = call.CalledPartyNumber;
+                    CalledPartyNumber = call.CalledPartyNumber;
                     CalledPartyName = call.CalledPartyName;
                     CallOrigination = call.Origination;
 
@@ -151,7 +151,7 @@ namespace com.selraren.callIndicator
                 // next active call is taken whatever its Uid.
                 CallingPartyNumber = string.Empty;
                 CallingPartyName = string.Empty;
-                CalledPartNumber = string.Empty;
+                CalledPartyNumber = string.Empty;
                 CalledPartyName = string.Empty;
                 CallOrigination = QueueLineState.Origination.NotSet;
                 State = ChannelStateEnum.Idle;

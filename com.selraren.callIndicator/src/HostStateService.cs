@@ -71,15 +71,15 @@ namespace com.selraren.callIndicator
         {
             lock (probeStates)
             {
-                ProbeStateService ps;
+                ProbeStateService probeState;
                 // Probes are keyed by name. A later Probe object with the same name reuses the
                 // existing service, and its port list is not read again.
-                if (!probeStates.TryGetValue(probe.Name, out ps))
+                if (!probeStates.TryGetValue(probe.Name, out probeState))
                 {
-                    ps = new ProbeStateService(this, probe);
-                    probeStates[probe.Name] = ps;
+                    probeState = new ProbeStateService(this, probe);
+                    probeStates[probe.Name] = probeState;
                 }
-                return ps;
+                return probeState;
             }
         }
 

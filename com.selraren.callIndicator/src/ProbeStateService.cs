@@ -38,8 +38,8 @@ namespace com.selraren.callIndicator
             // changes reach only the host forwarding.
             foreach (Port port in probe.Ports)
             {
-                PortStateService psh = getOrAddPortState(port);
-                psh.State = port.Activated ? PortStateService.StateEnum.Activated : PortStateService.StateEnum.Deactivated;
+                PortStateService portState = getOrAddPortState(port);
+                portState.State = port.Activated ? PortStateService.StateEnum.Activated : PortStateService.StateEnum.Deactivated;
             }
         }
 
@@ -113,15 +113,15 @@ namespace com.selraren.callIndicator
         {
             lock (portStateServices)
             {
-                PortStateService psh;
+                PortStateService portState;
                 // Ports are keyed by name, so repeated activations for the same name update a
                 // single service.
-                if (!portStateServices.TryGetValue(port.Name, out psh))
+                if (!portStateServices.TryGetValue(port.Name, out portState))
                 {
-                    psh = new PortStateService(this, port);
-                    portStateServices[port.Name] = psh;
+                    portState = new PortStateService(this, port);
+                    portStateServices[port.Name] = portState;
                 }
-                return psh;
+                return portState;
             }
         }
 

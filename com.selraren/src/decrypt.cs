@@ -202,13 +202,13 @@ public class Decrypt : BaseForm, ILocalizableComponent {
     void buttonOK_Click(object sender, System.EventArgs e)
     {
         vaw.vawErr decryptErr;
-        vaw V;
+        vaw decoder;
         bool isRc4;
         System.IO.StreamReader srcFile;
         System.IO.BinaryReader binSrcFile;
         long inputSize;
     
-        V = new vaw(textPassphrase.Text);
+        decoder = new vaw(textPassphrase.Text);
         isRc4 = false;
         // The format is chosen from the extension alone and only ".rc4" or ".RC4" selects RC4;
         // every other name goes to the vaw decoder.
@@ -242,9 +242,9 @@ public class Decrypt : BaseForm, ILocalizableComponent {
             byte[] newSha;
 
             if(isRc4) {
-                decryptErr = V.rc4Decrypt(binSrcFile, textDest.Text);
+                decryptErr = decoder.rc4Decrypt(binSrcFile, textDest.Text);
             } else {
-                decryptErr = V.vawDecrypt(binSrcFile, textDest.Text, inputSize, out newSha);
+                decryptErr = decoder.vawDecrypt(binSrcFile, textDest.Text, inputSize, out newSha);
             }
 
             // The readers are closed before any delete is attempted, since the source is held open

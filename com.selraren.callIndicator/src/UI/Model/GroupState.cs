@@ -233,7 +233,7 @@ namespace com.selraren.callIndicator.UI.Model
 
         /// <summary>
         /// Returns false when there is no call origination, so such a channel reads as
-        /// FilterredOut. For outgoing calls the local number is taken from CalledPartNumber,
+        /// FilterredOut. For outgoing calls the local number is taken from CalledPartyNumber,
         /// otherwise from CallingPartyNumber.
         /// </summary>
         private bool matchesFilter(ChannelStateService channelState)
@@ -247,13 +247,13 @@ namespace com.selraren.callIndicator.UI.Model
 
                 if (channelState.CallOrigination == QueueLineState.Origination.Outgoing)
                 {
-                    localParty = channelState.CalledPartNumber;
+                    localParty = channelState.CalledPartyNumber;
                     remoteParty = channelState.CallingPartyNumber;
                 }
                 else
                 {
                     localParty = channelState.CallingPartyNumber;
-                    remoteParty = channelState.CalledPartNumber;
+                    remoteParty = channelState.CalledPartyNumber;
                 }
 
                 // A null number passed to IsMatch throws ArgumentNullException.

@@ -51,7 +51,7 @@ namespace com.selraren.callIndicator.UI.Presenter
             {
                 stateService.addHost(hostName);
             }
-            populalateStateView();
+            populateStateView();
 
         }
 
@@ -64,7 +64,7 @@ namespace com.selraren.callIndicator.UI.Presenter
                 {
                     configModel = configPresenter.Model;
                     writeConfiguration(configFileName, configModel);
-                    populalateStateView();
+                    populateStateView();
                 }
             }
         }
@@ -241,7 +241,7 @@ namespace com.selraren.callIndicator.UI.Presenter
 
 
         }
-        private void populalateStateView()
+        private void populateStateView()
         {
 
             // The old view is disposed before a new one is made, so only one state view is ever

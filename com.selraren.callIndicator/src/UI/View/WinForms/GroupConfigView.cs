@@ -14,7 +14,7 @@ namespace com.selraren.callIndicator.UI.View.WinForms
 	{
 		private L.AutoUpdater localizationUpdater;
 
-		private string selectedAvaliablePortItemId;
+		private string selectedAvailablePortItemId;
 		private string selectedPortItemId;
 		private bool handleListViewAvailablePortItemRemoved = true;
 		private bool handleSelectedAvailablePortIndexChanged = true;
@@ -150,9 +150,9 @@ namespace com.selraren.callIndicator.UI.View.WinForms
 			// reaching Presenter.RemovingHostNode. The selected Id is copied around the clear so
 			// the rebuilt tree can reselect the same node.
 			handleListViewAvailablePortItemRemoved = false;
-			var savedSelectedItemId = selectedAvaliablePortItemId;
+			var savedSelectedItemId = selectedAvailablePortItemId;
 			listViewAvailablePorts.ClearItems();
-			selectedAvaliablePortItemId = savedSelectedItemId;
+			selectedAvailablePortItemId = savedSelectedItemId;
 			handleListViewAvailablePortItemRemoved = true;
 
 			var hosts = tree.Hosts.ToArray();
@@ -294,12 +294,12 @@ namespace com.selraren.callIndicator.UI.View.WinForms
 
 		private void SaveSelectedAvailablePortItemId()
 		{
-			selectedAvaliablePortItemId = null;
+			selectedAvailablePortItemId = null;
 			// Only a single selection is remembered; otherwise the Id stays null.
 			if(listViewAvailablePorts.SelectedItems.Count == 1) {
 				var node = listViewAvailablePorts.SelectedItems[0].Tag as ISubTreeNode;
 				if(node != null) {
-					selectedAvaliablePortItemId = node.Id;
+					selectedAvailablePortItemId = node.Id;
 				}
 			}
 		}
@@ -314,7 +314,7 @@ namespace com.selraren.callIndicator.UI.View.WinForms
 				var node = listViewItem.Tag as ISubTreeNode;
 				// Rows are matched by Id rather than by reference, so the selection survives a
 				// tree made of new node objects. A null Id selects nothing.
-				if(node != null && node.Id == selectedAvaliablePortItemId) {
+				if(node != null && node.Id == selectedAvailablePortItemId) {
 					itemSelected = true;
 				}
 
