@@ -16,7 +16,7 @@ public class Program {
         } catch {
             isolatedStorage = null;
         }
-        crashDump.AddHandler(isolatedStorage, (string)null);
+        crashDump.AddHandler(isolatedStorage, null);
 
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);

@@ -60,8 +60,7 @@ public class Decrypt : BaseForm, ILocalizableComponent {
         }
         
         if(i > 0) {
-            string dir = path.Substring(0, i);
-            return dir;
+            return path.Substring(0, i);
         }
         
         return "";
@@ -79,8 +78,7 @@ public class Decrypt : BaseForm, ILocalizableComponent {
         }
         
         if(i > 0) {
-            string filename = path.Substring(i + 1);
-            return filename;
+            return path.Substring(i + 1);
         }
         
         return path;
@@ -144,7 +142,7 @@ public class Decrypt : BaseForm, ILocalizableComponent {
         } catch {
             isolatedStorage = null;
         }
-        crashDump.AddHandler(isolatedStorage, (string)null);
+        crashDump.AddHandler(isolatedStorage, null);
 
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);

@@ -313,8 +313,7 @@ namespace com.selraren.callIndicator.obsolete
 			// Example: host "pbx1", probe "P2", port "S0" give "pbx1:P2-S0". Displayed ports are
 			// matched by this text, and RemoveAllDisplayedNodesOfHost reads the host back as the
 			// part before the first ':'.
-			string portName					= port.Probe.Host.Name + ":" + port.Probe.Name + "-" + port.Name;
-			return portName;
+			return port.Probe.Host.Name + ":" + port.Probe.Name + "-" + port.Name;
 		}
 
 		private void UncheckAvailableNode(PortDescription portDescription)

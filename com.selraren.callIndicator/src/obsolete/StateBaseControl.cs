@@ -188,7 +188,7 @@ namespace com.selraren.callIndicator.obsolete {
 			#region IEnumerable<StateItem> Members
 
 			public IEnumerator<StateItem> GetEnumerator() {
-				return (IEnumerator<StateItem>)states.GetEnumerator();
+				return states.GetEnumerator();
 			}
 
 			#endregion
@@ -327,7 +327,7 @@ namespace com.selraren.callIndicator.obsolete {
 			#region IEnumerable<Color> Members
 
 			public IEnumerator<Color> GetEnumerator() {
-				return (IEnumerator<Color>)colors.GetEnumerator();
+				return colors.GetEnumerator();
 			}
 
 			#endregion

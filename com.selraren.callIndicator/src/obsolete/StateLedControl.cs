@@ -392,7 +392,7 @@ namespace com.selraren.callIndicator.obsolete
 		{
 			// Draws the template onto a new blank bitmap, so the tinted pixels replace the
 			// original ones and the shared template stays untouched; the caller owns the result.
-			Image image = new Bitmap (original.Width, original.Height);
+			Bitmap image = new Bitmap (original.Width, original.Height);
 			using (Graphics graphics = Graphics.FromImage (image)) {
 				float red = (c.R/255.0f) * 0.9f;
 				float green = (c.G/255.0f) * 0.9f;
@@ -413,7 +413,7 @@ namespace com.selraren.callIndicator.obsolete
 					                    GraphicsUnit.Pixel, attributes);
 				}
 			}
-			return (Bitmap)image;
+			return image;
 		}
 		#endregion
 

@@ -81,10 +81,7 @@ namespace com.selraren.callIndicator.UI.Model
             {
             }
 
-            /// <summary>
-            /// The extra semicolon is an empty statement and has no effect.
-            /// </summary>
-            public ISubTreeNodeCollection Devices { get { return subNodes; ; } }
+            public ISubTreeNodeCollection Devices { get { return subNodes; } }
         }
 
         class DeviceTreeNode: SubTreeNode, IDeviceTreeNode
@@ -203,11 +200,9 @@ namespace com.selraren.callIndicator.UI.Model
 
         private IHostTreeNode getOrAddHostNode(string hostName)
         {
-            IHostTreeNode hostTreeNode = null;
-
             // The "as" cast returns null if a node with this name exists but is of another type. A
             // second node with the same name would then be added.
-            hostTreeNode = findNode(treeRoot, hostName) as IHostTreeNode;
+            IHostTreeNode hostTreeNode = findNode(treeRoot, hostName) as IHostTreeNode;
             if (hostTreeNode == null)
             {
                 // A host uses its name as both Id and Name. The device and port Ids below are
@@ -224,9 +219,7 @@ namespace com.selraren.callIndicator.UI.Model
 
         private IDeviceTreeNode getOrAddDeviceNode(IHostTreeNode hostTreeNode, string name)
         {
-            IDeviceTreeNode deviceTreeNode = null;
-
-            deviceTreeNode = findNode(hostTreeNode, name) as IDeviceTreeNode;
+            IDeviceTreeNode deviceTreeNode = findNode(hostTreeNode, name) as IDeviceTreeNode;
             if (deviceTreeNode == null)
             {
                 // Device Id is "hostId/name", for example host "h1" and probe "p2" give "h1/p2".
@@ -242,9 +235,7 @@ namespace com.selraren.callIndicator.UI.Model
 
         private IPortTreeNode getOrAddPortNode(IDeviceTreeNode deviceTreeNode, string name, int numberOfBChannels)
         {
-            IPortTreeNode portTreeNode = null;
-
-            portTreeNode = findNode(deviceTreeNode, name) as IPortTreeNode;
+            IPortTreeNode portTreeNode = findNode(deviceTreeNode, name) as IPortTreeNode;
             if (portTreeNode == null)
             {
                 // Port Id is "deviceId-name", for example "h1/p2" and port "S0" give "h1/p2-S0".

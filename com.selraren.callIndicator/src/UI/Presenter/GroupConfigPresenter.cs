@@ -96,8 +96,6 @@ namespace com.selraren.callIndicator.UI.Presenter
             newPortConfigModel.HostName = ((selectedPortTreeNode.Parent as ISubTreeNode).Parent as ISubTreeNode).Name;
             newPortConfigModel.MaxChannels = selectedPortTreeNode.NumberOfBChannels;
 
-            var pi = createPortItem(newPortConfigModel);
-
             int index = -1;
             if (currentPortConfigModel != null)
             {

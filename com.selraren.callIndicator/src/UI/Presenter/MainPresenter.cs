@@ -181,8 +181,7 @@ namespace com.selraren.callIndicator.UI.Presenter
 
         private ConfigModel getDefaultConfiguration()
         {
-            ConfigModel configModel = new ConfigModel() { Hosts = { "localhost" }, ShowLabels = true, DisplayMode = GroupViewModeEnum.UsageBar, NumberOfLeds = 10, ShowTitleBar = true, Width = 100 };
-            return configModel;
+            return new ConfigModel() { Hosts = { "localhost" }, ShowLabels = true, DisplayMode = GroupViewModeEnum.UsageBar, NumberOfLeds = 10, ShowTitleBar = true, Width = 100 };
         }
 
 

@@ -161,11 +161,8 @@ namespace com.selraren.callIndicator.UI.View.WinForms
 				return i1.Name.CompareTo(i2.Name);
 			});
 
-			foreach(var n in hosts)
+			foreach(var host in hosts)
 			{
-				// This assumes every entry in Hosts is an IHostTreeNode; any other type throws
-				// InvalidCastException.
-				var host = (IHostTreeNode) n;
 				AddNodeToAvailablePortsTree(host, 0);
 			}
 
