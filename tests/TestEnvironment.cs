@@ -7,7 +7,7 @@ using com.selraren.callIndicator.UI.Presenter;
 using com.selraren.callIndicator.UI.View.WinForms;
 using Xunit;
 
-// The job tests share the stand-in server's port 20000 and the configuration file: one after another.
+// The indicator tests share the stand-in server's port 20000 and the configuration file: one after another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace callIndicator.Tests
@@ -33,7 +33,7 @@ namespace callIndicator.Tests
         }
 
         /// <summary>
-        /// Starts the program as Program.Main joins it, up to Application.Run.
+        /// Starts the program as Program.Main does, up to Application.Run.
         /// </summary>
         public static IMainPresenter Start(string configXml)
         {

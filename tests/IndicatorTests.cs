@@ -11,10 +11,10 @@ using static callIndicator.Tests.TestEnvironment;
 namespace callIndicator.Tests
 {
     /// <summary>
-    /// The call indicator's jobs, from its start through the stand-in recording server on port
-    /// 20000, as the program joins its classes.
+    /// The call indicator as it runs: started as Program.Main starts it, with the stand-in
+    /// recording server on port 20000.
     /// </summary>
-    public class IndicatorJobTests
+    public class IndicatorTests
     {
         private const string probe = "probe P1 present";
         private const string port = "port P1 S0 Reception active B1,B2,D";
